@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using VALSALOR;
 
 public class Obstacle : MonoBehaviour
 {
@@ -18,7 +17,7 @@ public class Obstacle : MonoBehaviour
 
     private void Start()
     {
-        if (type == ObstacleTpye.OBSTACLE)
+        if (type == ObstacleTpye.Role)
         {
             isMove = true;
             m_Anim = GetComponent<Animation>();
@@ -29,7 +28,7 @@ public class Obstacle : MonoBehaviour
 
     private void Update()
     {
-        if (type == ObstacleTpye.OBSTACLE)
+        if (type == ObstacleTpye.Role)
         {
             if (isMove)
             {
@@ -67,7 +66,7 @@ public class Obstacle : MonoBehaviour
         {
             if (!GameManager.isGodMode)
             {
-                if (type == ObstacleTpye.OBSTACLE)
+                if (type == ObstacleTpye.Role)
                 {
                     Bounds bounds = GetComponent<CapsuleCollider>().bounds;
                     Vector3 closestPointOnBounds = bounds.ClosestPoint(other.transform.position);
@@ -118,7 +117,7 @@ public class Obstacle : MonoBehaviour
             }
             else //大佬模式的碰撞处理
             {
-                if (type == ObstacleTpye.OBSTACLE)
+                if (type == ObstacleTpye.Role)
                 {
                     isMove = false;
                     PlayerManager.ju_MobileCurrency++;

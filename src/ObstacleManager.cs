@@ -1,6 +1,6 @@
 /*
  * Spawns obstacles into three lanes on a timed coroutine and pauses, resumes or clears them.
- * AddObstacle restarts moving type-1 obstacles and starts the loop, StopObstacle halts both, and
+ * AddObstacle restarts moving Role (walker) obstacles and starts the loop, StopObstacle halts both, and
  * RemoveAllObstacle stops the loop and destroys everything tracked. Spawns come in cycles of five:
  * one from prefabs 0–5 in an outer lane, then four from prefabs 6–14 kept out of that lane. Each
  * spawned object is recorded in m_ObstacleArray so the pause and clear loops can reach it.
@@ -54,7 +54,7 @@ public class ObstacleManager : MonoBehaviour
         {
             for (int i = 0; i < m_ObstacleArray.Count; i++)
             {
-                if (m_ObstacleArray[i].GetComponent<Obstacle>().type == ObstaclesType.ObstaclesType1)
+                if (m_ObstacleArray[i].GetComponent<Obstacle>().type == ObstacleTpye.Role)
                 {
                     m_ObstacleArray[i].GetComponent<Obstacle>().isMove = true;
                     m_ObstacleArray[i].GetComponent<Obstacle>().StartChangePostion();
@@ -77,7 +77,7 @@ public class ObstacleManager : MonoBehaviour
 
         for (int i = 0; i < m_ObstacleArray.Count; i++)
         {
-            if (m_ObstacleArray[i].GetComponent<Obstacle>().type == ObstaclesType.ObstaclesType1)
+            if (m_ObstacleArray[i].GetComponent<Obstacle>().type == ObstacleTpye.Role)
             {
                 m_ObstacleArray[i].GetComponent<Obstacle>().isMove = false;
                 m_ObstacleArray[i].GetComponent<Obstacle>().StopChangePostion();
