@@ -17,6 +17,9 @@ public class GiftPanel : BasePanel
 
     public Text ChangeNum;
 
+    //获取网络时间的地址
+    public string TimeServerUrl = "https://www.baidu.com";
+
     private string monthAndDayAndYear = "";
 
     private void Awake()
@@ -123,7 +126,7 @@ public class GiftPanel : BasePanel
         DateTime dt = DateTime.MinValue;
         try
         {
-            wrt = WebRequest.Create("https://www.baidu.com");
+            wrt = WebRequest.Create(TimeServerUrl);
             wrt.Timeout = 3000;
             wrt.Credentials = CredentialCache.DefaultCredentials;
             wrp = wrt.GetResponse();

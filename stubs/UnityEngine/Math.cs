@@ -67,6 +67,15 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
+        public Quaternion normalized
+        {
+            get
+            {
+                float n = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
+                return new Quaternion(x / n, y / n, z / n, w / n);
+            }
+        }
+
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

@@ -276,7 +276,9 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        Quaternion rotationField = Quaternion.identity;
+
+        public Quaternion localRotation { get => rotationField; set => rotationField = value.normalized; }
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Transform parent
