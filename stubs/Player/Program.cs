@@ -150,8 +150,9 @@ static class Program
             Console.WriteLine($"sound: {a.name} enabled={a.enabled} clip={(a.clip == null ? "-" : a.clip.name)} playing={a.isPlaying}");
         foreach (Text t in Shown<Text>()) Console.WriteLine($"text: {PathOf(t.transform)}: {t.text}");
         foreach (Button b in Shown<Button>()) Console.WriteLine($"button: {PathOf(b.transform)}{(b.interactable ? "" : " (disabled)")}");
-        foreach (Image i in Shown<Image>().Where(i => i.sprite != null)) Console.WriteLine($"image: {PathOf(i.transform)}: {i.sprite.name}");
+        foreach (Image i in Shown<Image>().Where(i => i.sprite != null)) Console.WriteLine($"image: {PathOf(i.transform)}: {i.sprite.name}{(i.fillAmount < 1 ? " fill=" + F(i.fillAmount) : "")}");
         foreach (var (text, color) in Engine.GuiLabels) Console.WriteLine($"gui: {text} ({NameOf(color)})");
+        Console.WriteLine();
     }
 
     static string F(float f) => f.ToString("F2", CultureInfo.InvariantCulture);
