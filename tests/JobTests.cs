@@ -138,6 +138,7 @@ public class JobTests
         Assert.Contains("Energy: Progressbar_2 fill=0.60", during);
         string after = game.Do("wait 6.5");
         Assert.Equal("False", Value(after, "god mode"));
+        Assert.True(int.Parse(Value(after, "phones")) > 5);
         Assert.Contains("speed effects=off", after);
         Assert.Contains("EnergyButton (disabled)", after);
     }

@@ -94,6 +94,7 @@ namespace DG.Tweening
 
         internal override bool StepTo(float time)
         {
+            elapsed = time;
             for (int i = 0; i < items.Count; i++)
             {
                 var (tween, at, done) = items[i];
