@@ -152,7 +152,9 @@ public class JobTests
         string paused = game.Do("wait 1", "tap PauseButton");
         Assert.Equal("StopPanel(Clone)", Value(paused, "panels"));
         Assert.Contains("sound: BackGoundSound(Clone) enabled=False", paused);
-        Assert.Equal(Value(paused, "distance"), Value(game.Do("wait 2"), "distance"));
+        string still = game.Do("wait 2");
+        Assert.Equal(Value(paused, "distance"), Value(still, "distance"));
+        Assert.Equal(Lines(paused, "obstacle:").Select(l => l.Split("z=")[1]), Lines(still, "obstacle:").Select(l => l.Split("z=")[1]));
         string resumed = game.Do("tap ContinueButton", "wait 1");
         Assert.Equal("GamePanel(Clone)", Value(resumed, "panels"));
         Assert.NotEqual(Value(paused, "distance"), Value(resumed, "distance"));
