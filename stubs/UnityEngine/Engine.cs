@@ -80,7 +80,7 @@ namespace UnityEngine
         }
 
         /// <summary>Delivers a Java-side UnitySendMessage on the next frame.</summary>
-        public static void SendMessageNextFrame(string target, string method, string message) =>
+        internal static void SendMessageNextFrame(string target, string method, string message) =>
             messages.Enqueue((target, method, message));
 
         public static IEnumerable<GameObject> SceneObjects() => scene.Where(g => !g.IsDestroyed).ToList();

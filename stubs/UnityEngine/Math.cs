@@ -9,10 +9,7 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public override string ToString() => $"({x:F2}, {y:F2})";
@@ -114,7 +111,6 @@ namespace UnityEngine
         // m[row, col]; MultiplyPoint computes M * (x, y, z, 1).
         readonly float[,] m;
         Matrix4x4(float[,] m) { this.m = m; }
-        public float this[int row, int col] => m[row, col];
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
@@ -156,7 +152,6 @@ namespace UnityEngine
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
         public static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
         public static int Clamp(int v, int min, int max) => Math.Clamp(v, min, max);
-        public static float Clamp(float v, float min, float max) => Math.Clamp(v, min, max);
     }
 
     public struct Color
@@ -195,8 +190,6 @@ namespace UnityEngine
 
         public bool Intersects(Bounds o) =>
             min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
-
-        public override string ToString() => $"Center: {center}, Extents: {extents}";
     }
 
     public static class Random

@@ -106,7 +106,7 @@ namespace UnityEngine
         }
 
         static bool IsSerialized(FieldInfo f) =>
-            (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly &&
+            (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly &&
             !typeof(Delegate).IsAssignableFrom(f.FieldType) &&
             !(f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() != typeof(List<>));
 
@@ -136,7 +136,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool activeSelfField = true;
         [NonSerialized] internal bool isAsset;
-        [NonSerialized] internal bool awakened;
 
         public string tag { get; set; } = "Untagged";
         public Transform transform { get; }
@@ -199,7 +198,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get => owner; internal set => owner = value; }
         public Transform transform => owner.transform;
-        public string tag { get => owner.tag; set => owner.tag = value; }
         public override string name { get => owner.name; set => owner.name = value; }
         internal override bool IsDestroyed => destroyed || owner is null || owner.IsDestroyed;
 
