@@ -124,6 +124,8 @@ public class JobTests
         game.StartRun();
         Assert.Contains("tap: EnergyButton is disabled", game.Do("tap EnergyButton"));
         string full = game.TakePhones(5);
+        Assert.Contains("log: Phone_5", game.All.ToString());
+        Assert.DoesNotContain("log: Phone_20", game.All.ToString());
         Assert.Contains("button: Canvas/GamePanel(Clone)/EnergyButton\n", full.Replace("\r", ""));
         Assert.Contains("image: Canvas/GamePanel(Clone)/EnergyButton/FireAim: fire", full);
         string god = game.Do("tap EnergyButton");

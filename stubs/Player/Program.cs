@@ -87,7 +87,13 @@ static class Program
             Console.WriteLine("tap: " + arg + " is disabled");
             return;
         }
-        button.onClick.Invoke();
+        try { button.onClick.Invoke(); }
+        catch (Exception e)
+        {
+            // As in Unity, a click handler's exception is logged and the game goes on.
+            e = e is System.Reflection.TargetInvocationException t ? t.InnerException : e;
+            Console.WriteLine("exception: " + e.GetType().Name + ": " + e.Message);
+        }
         Frames(1);
     }
 
