@@ -60,8 +60,6 @@ namespace UnityEngine
             return copy;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
         static T Clone<T>(T original, out GameObject root) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
