@@ -45,7 +45,7 @@ public class GiftPanel : BasePanel
 
     private void BlackClick()
     {
-        ZoomBlack();
+        UIManager.Instance.PopPanel();
     }
 
     #region 生命周期
@@ -70,7 +70,7 @@ public class GiftPanel : BasePanel
 
     public override void OnExit()
     {
-        gameObject.SetActive(false);
+        ZoomBlack();
     }
 
     #endregion

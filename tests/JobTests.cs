@@ -160,6 +160,7 @@ public class JobTests
         string resumed = game.Do("tap ContinueButton", "wait 1");
         Assert.Equal("GamePanel(Clone)", Value(resumed, "panels"));
         Assert.NotEqual(Value(paused, "distance"), Value(resumed, "distance"));
+        Assert.Contains("sound: BackGoundSound(Clone) enabled=True clip=MuscleMan playing=True", resumed);
         Assert.Equal("SettingPanel(Clone)", Value(game.Do("tap PauseButton", "tap StopPanel(Clone)/SettingButton", "wait 0.6"), "panels"));
         Assert.Equal("StopPanel(Clone)", Value(game.Do("tap SettingPanel(Clone)/BackButton", "wait 0.6"), "panels"));
         string menu = game.Do("tap ExitButton", "wait 3");
@@ -224,6 +225,7 @@ public class JobTests
             string refused = poor.Do("tap CharacterButton", "wait 0.6", "tap Dancer/RoleButton");
             Assert.Contains("text: Canvas/CharacterPanel(Clone)/RoleContent/Dancer/RoleButton/Text: 500", refused);
             Assert.Equal("499", Value(refused, "money"));
+            Assert.DoesNotContain("Dancer/InUse", refused);
         }
         using var game = new Session(Saved(600));
         game.ToMenu();
@@ -282,6 +284,7 @@ public class JobTests
             Assert.Contains("tap: WatchButton is disabled", none);
         }
         today.giftTime = "2020-01-01";
+        today.achievementListDic["Distance_30"] = false;
         using var game = new Session(today);
         game.ToMenu();
         Assert.Contains("text: Canvas/GiftPanel(Clone)/Count: 5", game.Do("tap PhoneAddButton", "wait 0.6"));
@@ -290,6 +293,10 @@ public class JobTests
         Assert.Contains("text: Canvas/GiftPanel(Clone)/Count: 4", watched);
         Assert.Equal("5", Value(watched, "money"));
         Assert.Contains("\"giftTime\":\"" + DateTime.Now.ToString("yyyy-MM-dd") + "\",\"watchNumber\":4", File.ReadAllText(game.SavePath));
+        string menu = game.Do("tap GiftPanel(Clone)/BackButton", "wait 0.6", "tap AchievementButton", "wait 0.6",
+            "tap DistanceContent/AchievementRow(Clone)/RewardButton", "tap AchievementPanel(Clone)/BackButton", "wait 0.6");
+        Assert.DoesNotContain("RedDot", menu);
+        Assert.Contains("\"Distance_30\":true", File.ReadAllText(game.SavePath));
     }
 
     [Fact]

@@ -171,7 +171,7 @@ static class Scene
     static void BuildResources()
     {
         Sound("ButtonMusic", false).clip = new AudioClip { name = "button" };
-        Sound("BackGoundSound", true);
+        Sound("BackGoundSound", true).playOnAwake = true;
         Sound("CollisionSound", false);
         Sound("CollisionSound_ce", false);
 
@@ -298,7 +298,7 @@ static class Scene
             Button button = MakeButton("RoleButton", role.transform, 0, -300);
             button.onClick.AddPersistentListener(character, "RoleButtonClick", button.gameObject);
             MakeText("Text", button.transform, key: "");
-            MakeImage("InUse", role.transform, "in_use", 0, 300);
+            MakeImage("InUse", role.transform, "in_use", 0, 300).gameObject.SetActive(false);
             character.RoleImage.Add(role);
         }
 

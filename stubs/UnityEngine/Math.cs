@@ -200,7 +200,5 @@ namespace UnityEngine
 
         /// <summary>From min (included) to max (excluded); max when the two are equal.</summary>
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
-
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
 }

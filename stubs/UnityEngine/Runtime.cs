@@ -240,6 +240,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
+        public bool playOnAwake;
         [NonSerialized] bool playing;
         [NonSerialized] double startTime;
 
@@ -255,6 +256,7 @@ namespace UnityEngine
         internal override void OnEnabledChanged()
         {
             if (!enabled) playing = false;
+            else if (playOnAwake) Play();
         }
     }
 

@@ -61,7 +61,6 @@ namespace UnityEngine.Events
         [NonSerialized] UnityAction calls;
 
         public void AddListener(UnityAction call) => calls += call;
-        public void RemoveListener(UnityAction call) => calls -= call;
 
         public void Invoke()
         {
