@@ -28,7 +28,7 @@ public class ADMananger : MonoBehaviour
         Init();
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {

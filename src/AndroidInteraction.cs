@@ -1,7 +1,7 @@
 /*
  * Bridges to the Android host activity: it fetches the activity's static instance on each Awake
  * and forwards ad and exit requests to it by Java method name. The first instance survives scene
- * loads. Holding Escape, which is the Android back key, exits through the host.
+ * loads. Pressing Escape, which is the Android back key, exits through the host.
  */
 using UnityEngine;
 
@@ -51,11 +51,9 @@ public class AndroidInteraction : MonoBehaviour
         GetAndroidInstance();
     }
 
-    void FixedUpdate()
+    void Update()
     {
-        // Uses GetKey rather than GetKeyDown, so ExitGame is called on every physics step while
-        // the key is held.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             ExitGame();
         }

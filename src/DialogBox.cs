@@ -98,14 +98,14 @@ public class DialogBox : MonoBehaviour
         if(PhoneAddImage != null)
         { 
            PhoneAddImage.GetComponent<Image>().DOColor(new Color(255,255,255,0),0.5f);
-           Destroy(PhoneAddImage,0f);
+           Destroy(PhoneAddImage,0.5f);
         }
    }
     //退出动画
     public void BackZoomAnimation()
     {
         NpcDialogBoxImage.transform.DOScale(new Vector3(0, 0, 0), .5f);
-        Destroy(NpcDialogBoxImage,0f);
+        Destroy(NpcDialogBoxImage,.5f);
     }
     //退出动画ce
     public void BackZoomAnimation_ce()
@@ -114,12 +114,12 @@ public class DialogBox : MonoBehaviour
       if(NpcDialogBoxImage_ce != null)
         {  
         NpcDialogBoxImage_ce.transform.DOScale(new Vector3(0, 0, 0), .1f);
-        Destroy(NpcDialogBoxImage_ce,0f);
+        Destroy(NpcDialogBoxImage_ce,.1f);
         }
       if(PlayerDialogBoxImage !=null)
         {
             PlayerDialogBoxImage.transform.DOScale(new Vector3(0, 0, 0), .1f);
-            Destroy(PlayerDialogBoxImage,0f);
+            Destroy(PlayerDialogBoxImage,.1f);
         }
     }
     //解析对话文本

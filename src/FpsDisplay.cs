@@ -148,7 +148,7 @@ public class FpsDisplay : DebugInfoDisplay
 			}
 		}
 
-        _currentColor = _accum / _frames >= 30 ? Color.green : _accum / _frames > 10 ? Color.red : Color.yellow;
+        _currentColor = _accum / _frames >= 30 ? Color.green : _accum / _frames > 10 ? Color.yellow : Color.red;
 		_accum = 0.0f;
 		_frames = 0;
 	}

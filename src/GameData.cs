@@ -47,7 +47,7 @@ public class GameData : MonoBehaviour
         }
 
         // Must be set before GetData, which reads it.
-        filePath = Application.persistentDataPath + "Data.txt";
+        filePath = Application.persistentDataPath + "/Data.txt";
 
         GetData();
     }

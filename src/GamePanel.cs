@@ -40,6 +40,7 @@ public class GamePanel : BasePanel
 
     private void EnergyButtonClick()
     {
+        EnergyButton.interactable = false;
         GameManager.instance.StartGodMode();
         PlayerManager.instance.m_player.GetComponentInChildren<AddSpeedEffects>().EffectsShow();
         StartCoroutine(DepleteEnergy());

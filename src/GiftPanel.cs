@@ -83,7 +83,7 @@ public class GiftPanel : BasePanel
 
     public void ZoomBlack()
     {
-        transform.DOLocalMove(new Vector3(MainPanel.m_PhoneAddPos.x, GameManager.Height / 2), 0.5f);
+        transform.DOMove(new Vector3(MainPanel.m_PhoneAddPos.x, GameManager.Height / 2), 0.5f);
         transform.DOScale(new Vector3(0, 0, 0), 0.5f);
 
     }

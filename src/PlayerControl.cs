@@ -106,11 +106,10 @@ public class PlayerControl : MonoBehaviour
     /// <param name="IsAorD"> A-true ; D-false</param>
     public void Change_PlayerX(bool IsAorD)
     {
+        // A running lane change is finished first, so x is exactly one of the three lanes below.
+        transform.DOKill(true);
         if (IsAorD)
         {
-            // These are exact float comparisons, so while a tween is running x matches none of the
-            // three lanes and the else branch sends the player to the centre. Example: at 0,
-            // pressing A tweens to −0.8; at 0.8, pressing A tweens to 0.
             if (transform.position.x == -0.8f)
             {
                 return;

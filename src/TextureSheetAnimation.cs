@@ -20,7 +20,7 @@ public class TextureSheetAnimation : MonoBehaviour
     void Update()
     {
         timer += Time.deltaTime;
-        int frame = (int)(timer / (1 / (float)frameCountPersconds)) % 5;
+        int frame = (int)(timer / (1 / (float)frameCountPersconds)) % sprites.Length;
         render.sprite = sprites[frame];
 
     }

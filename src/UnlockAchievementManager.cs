@@ -85,6 +85,7 @@ public class UnlockAchievementManager : MonoBehaviour
             {
                 AchievementBox[i].transform.DOLocalMove(new Vector3(0, GameManager.Height, 0), 0.5f);
                 AchievementBox[i].transform.DOScale(new Vector3(0, 0, 0), 0.5f);
+                Destroy(AchievementBox[i], 0.5f);
 
                 AchievementBox.Remove(AchievementBox[i]);
             }
@@ -103,13 +104,13 @@ public class UnlockAchievementManager : MonoBehaviour
         for (int i = 0; i < achievementInfo_dis.AchievementList_Dis.Count; i++)
         {
             //把解析到的值放到指定字典里
-            ach_dis_term.Add(achievementInfo_dis.AchievementList_Dis[i].Achievement_Key, achievementInfo_dis.AchievementList_Dis[i].UnlockNum);
+            ach_dis_term[achievementInfo_dis.AchievementList_Dis[i].Achievement_Key] = achievementInfo_dis.AchievementList_Dis[i].UnlockNum;
         }
 
         for (int i = 0; i < achievementInfo_pho.AchievementList_Pho.Count; i++)
         {
             //把解析到的值放到指定字典里
-            ach_pho_term.Add(achievementInfo_pho.AchievementList_Pho[i].Achievement_Key, achievementInfo_pho.AchievementList_Pho[i].UnlockNum);
+            ach_pho_term[achievementInfo_pho.AchievementList_Pho[i].Achievement_Key] = achievementInfo_pho.AchievementList_Pho[i].UnlockNum;
         }
 
 

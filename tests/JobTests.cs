@@ -73,6 +73,7 @@ public class JobTests
         Assert.Contains("x=-0.80", Lines(later, "player:")[0]);
         Assert.Contains("x=-0.80", Lines(game.Do("key A", "wait 0.5"), "player:")[0]);
         Assert.Contains("x=0.00", Lines(game.Do("key D", "wait 0.5"), "player:")[0]);
+        Assert.Contains("x=-0.80", Lines(game.Do("key A", "key A", "wait 0.5"), "player:")[0]);
         int spawned = Lines(game.Do("wait 0.1"), "obstacle:").Count;
         Assert.Equal(spawned + 1, Lines(game.Do("wait 1.5"), "obstacle:").Count);
     }
@@ -131,6 +132,7 @@ public class JobTests
         string god = game.Do("tap EnergyButton");
         Assert.Equal("True", Value(god, "god mode"));
         Assert.Contains("speed effects=on", god);
+        Assert.Contains("tap: EnergyButton is disabled", game.Do("tap EnergyButton"));
         string effects = game.Do("key R");
         Assert.Contains("speed effects=off", effects);
         Assert.Contains("speed effects=on", game.Do("key Q"));

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [Collection("engine")]
@@ -95,6 +96,33 @@ public class RuleTests
         Assert.Empty(LanguageManager.LanguageDictionary);
         Assert.Contains("warning: 没有该语言的文本文件", output);
         language.LoadLanguageText(LanguageManager.CurrentLanguage);
+    }
+
+    [Fact]
+    public void AFlipBookShowsEveryFrameItHas()
+    {
+        GameObject book = new GameObject("Book");
+        Image image = book.AddComponent<Image>();
+        Sprite[] frames = Enumerable.Range(0, 7).Select(i => new Sprite { name = "frame" + i }).ToArray();
+        book.AddComponent<TextureSheetAnimation>().sprites = frames;
+        var shown = new HashSet<Sprite>();
+        for (int frame = 0; frame < 60; frame++)
+        {
+            Engine.Step();
+            shown.Add(image.sprite);
+        }
+        UnityEngine.Object.Destroy(book);
+        Assert.Equal(frames.Length, shown.Count);
+    }
+
+    [Fact]
+    public void ASecondAchievementManagerKeepsOneSetOfThresholds()
+    {
+        List<string> output = CaptureOutput();
+        new GameObject("Achievements").AddComponent<UnlockAchievementManager>();
+        new GameObject("Achievements").AddComponent<UnlockAchievementManager>();
+        Assert.DoesNotContain(output, l => l.StartsWith("exception:"));
+        Assert.Contains("Phone_1", UnlockAchievementManager.ach_pho_term.Keys);
     }
 
     [Fact]

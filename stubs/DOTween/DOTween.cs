@@ -129,7 +129,19 @@ namespace DG.Tweening
             return Add(new Tweener(target, duration, () => start = get(), t => set(t >= 1 ? end : lerp(start, end, t))));
         }
 
-        internal static int Kill(Object target) => tweens.RemoveAll(t => ReferenceEquals(t.target, target));
+        /// <summary>Kills the target's tweens; with <paramref name="complete"/> each first jumps to its end and calls back.</summary>
+        internal static int Kill(Object target, bool complete)
+        {
+            List<Tween> killed = tweens.Where(t => ReferenceEquals(t.target, target)).ToList();
+            foreach (Tween t in killed)
+            {
+                tweens.Remove(t);
+                if (!complete) continue;
+                t.Apply(1);
+                t.onComplete?.Invoke();
+            }
+            return killed.Count;
+        }
 
         internal static void Update(float dt)
         {
@@ -229,6 +241,6 @@ namespace DG.Tweening
         public static Tweener DOColor(this Graphic g, Color end, float duration) =>
             DOTween.To(g, () => g.color, c => g.color = c, end, duration, (a, b, f) => Color.Lerp(a, b, f));
 
-        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target);
+        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
     }
 }

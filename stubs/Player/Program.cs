@@ -29,8 +29,8 @@ static class Program
             Console.Error.WriteLine("usage: Player --data DIR [--seed N]");
             return 2;
         }
-        // The game saves at persistentDataPath + "Data.txt": DIR/Data.txt.
-        Engine.DataPath = Path.GetFullPath(data) + Path.DirectorySeparatorChar;
+        // As in Unity, persistentDataPath ends without a separator; the game saves at DIR/Data.txt.
+        Engine.DataPath = Path.GetFullPath(data);
         UnityEngine.Random.InitState(seed);
         using var timeServer = new TimeServer();
         Engine.LoadScene(() => Scene.Build(timeServer.Url));

@@ -28,7 +28,7 @@ namespace UnityEngine
         static readonly List<GameObject> scene = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
-        static readonly List<Object> destroyQueue = new List<Object>();
+        static readonly List<(Object obj, double at)> destroyQueue = new List<(Object, double)>();
         static readonly Queue<(string target, string method, string message)> messages = new Queue<(string, string, string)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
@@ -74,8 +74,11 @@ namespace UnityEngine
             }
             GuiLabels.Clear();
             foreach (MonoBehaviour b in Behaviours(true)) Call(b, "OnGUI");
-            foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
-            destroyQueue.Clear();
+            foreach (var due in destroyQueue.Where(d => time >= d.at - 1e-9).ToList())
+            {
+                destroyQueue.Remove(due);
+                if (Object.Alive(due.obj)) DestroyNow(due.obj);
+            }
             Input.Clear();
         }
 
@@ -180,9 +183,9 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour owner, string method, float seconds) => invokes.Add((owner, method, time + seconds));
 
-        internal static void QueueDestroy(Object o)
+        internal static void QueueDestroy(Object o, float seconds = 0)
         {
-            if (Object.Alive(o)) destroyQueue.Add(o);
+            if (Object.Alive(o)) destroyQueue.Add((o, time + seconds));
         }
 
         static void DestroyNow(Object o)

@@ -36,7 +36,7 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static void Destroy(Object obj) => Engine.QueueDestroy(obj);
-        public static void Destroy(Object obj, float t) => Engine.QueueDestroy(obj);
+        public static void Destroy(Object obj, float t) => Engine.QueueDestroy(obj, t);
         public static void DontDestroyOnLoad(Object target) { }
 
         public static T FindObjectOfType<T>() where T : Object =>
