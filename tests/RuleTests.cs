@@ -1,4 +1,4 @@
-// The rules, branches and error paths the jobs rest on, script by script, in-process on the
+// The rules, branches and error paths the game rests on, script by script, in-process on the
 // engine stand-in.
 using System;
 using System.Collections.Generic;

@@ -56,7 +56,7 @@ public class UIManagerTests
 }
 
 [Collection("engine")]
-public class ScriptJobTests
+public class UtilityScriptTests
 {
     static void Frames(int count)
     {

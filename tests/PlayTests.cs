@@ -1,11 +1,11 @@
-// One test a job of ../shared/JOBS.md, carried out through the player as a person would.
+// One test for each thing the game lets a player do, played through the player as a person would.
 using System;
 using System.IO;
 using System.Linq;
 using Xunit;
 using static Session;
 
-public class JobTests
+public class PlayTests
 {
     [Fact]
     public void Launch()
