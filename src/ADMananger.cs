@@ -82,7 +82,7 @@ public class ADMananger : MonoBehaviour
     /// <summary>
     /// 隐藏横幅广告
     /// </summary>
-    public void HideBanenr()
+    public void HideBanner()
     {
         AndroidADsManager.Call("HideBanner");
     }
@@ -153,7 +153,7 @@ public class ADMananger : MonoBehaviour
 
     public UnityAction onRewardRequest;
     public UnityAction onRewardLoaded;
-    public UnityAction onRewardLoadFialed;
+    public UnityAction onRewardLoadFailed;
     public UnityAction onRewardOpen;
     public UnityAction onRewardClick;
     public UnityAction onRewardPlayError;
@@ -304,8 +304,8 @@ public class ADMananger : MonoBehaviour
                 }
             case REWARD_FAILED:
                 {
-                    if (onRewardLoadFialed != null)
-                        onRewardLoadFialed();
+                    if (onRewardLoadFailed != null)
+                        onRewardLoadFailed();
                     break;
                 }
             case REWARD_OPEN:

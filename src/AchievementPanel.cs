@@ -42,12 +42,12 @@ public class AchievementPanel : BasePanel
 
     private void Awake()
     {
-        Black.onClick.AddListener(BlackOnClick);
+        Black.onClick.AddListener(BackOnClick);
         CellphoneButton.onClick.AddListener(CellphoneOnClick);
         DistanceButton.onClick.AddListener(DistanceOnClick);
         ParseAchievementInfoJson();
         // Starts at the achievement button's x and half of GameManager.Height, the same spot
-        // ZoomBlack returns to, so the first zoom grows out from there.
+        // ZoomBack returns to, so the first zoom grows out from there.
         transform.position = new Vector3(MainPanel.m_AchievementBttonPos.x, GameManager.Height / 2);
     }
 
@@ -159,7 +159,7 @@ public class AchievementPanel : BasePanel
         MusicManager.instance.PlayButtonSound();
     }
 
-    private void BlackOnClick()
+    private void BackOnClick()
     {
         UIManager.Instance.PopPanel();
         MusicManager.instance.PlayButtonSound();
@@ -190,17 +190,17 @@ public class AchievementPanel : BasePanel
     public override void OnExit()
     {
         // Only animates: the object stays active at zero scale instead of being deactivated.
-        ZoomBlack();
+        ZoomBack();
     }
 
     public void ZoomAnimation()
     {
-        // Moves to local position (-540, 960) at full scale. ZoomBlack reverses both over the same
+        // Moves to local position (-540, 960) at full scale. ZoomBack reverses both over the same
         // half second.
         transform.DOLocalMove(new Vector3(-540, 960, 0), 0.5f);
         transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f);
     }
-    public void ZoomBlack()
+    public void ZoomBack()
     {
         transform.DOLocalMove(new Vector3(MainPanel.m_AchievementBttonPos.x, GameManager.Height / 2), 0.5f);
         transform.DOScale(new Vector3(0f, 0f, 0f), 0.5f);
@@ -210,10 +210,10 @@ public class AchievementPanel : BasePanel
     {
         // The same text is parsed twice, once into each wrapper type, so each type reads its own
         // list from the one file.
-        string path = (Resources.Load("AchievementType") as TextAsset).text;
+        string json = (Resources.Load("AchievementType") as TextAsset).text;
 
-        AchievementInfo_dis info = JsonUtility.FromJson<AchievementInfo_dis>(path);
-        AchievementInfo_phos achievementInfo = JsonUtility.FromJson<AchievementInfo_phos>(path);
+        AchievementInfo_dis info = JsonUtility.FromJson<AchievementInfo_dis>(json);
+        AchievementInfo_phos achievementInfo = JsonUtility.FromJson<AchievementInfo_phos>(json);
 
         for (int i = 0; i < info.AchievementList_Dis.Count; i++)
         {

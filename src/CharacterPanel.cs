@@ -17,11 +17,11 @@ public class CharacterPanel : BasePanel
 
     private void Awake()
     {
-        Black.onClick.AddListener(BlackOnClick);
+        Black.onClick.AddListener(BackOnClick);
     }
 
 
-    private void BlackOnClick()
+    private void BackOnClick()
     {
         MusicManager.instance.PlayButtonSound();
 
@@ -115,7 +115,7 @@ public class CharacterPanel : BasePanel
 
     public override void OnExit()
     {
-        ZoomBlack();
+        ZoomBack();
     }
 
     #endregion
@@ -126,7 +126,7 @@ public class CharacterPanel : BasePanel
         transform.DOScale(new Vector3(1, 1, 1), 0.5f);
     }
 
-    public void ZoomBlack()
+    public void ZoomBack()
     {
         transform.DOLocalMove(new Vector3(MainPanel.m_CharactersSwitchBttonPos.x, MainPanel.m_CharactersSwitchBttonPos.y), 0.5f);
         transform.DOScale(new Vector3(0, 0, 0), 0.5f);

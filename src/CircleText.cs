@@ -24,13 +24,13 @@ public class CircleText : BaseMeshEffect
             vh.PopulateUIVertex(ref _vert3, i * 4 + 3);
 
             Vector3 _vertPos = Vector3.Lerp(_vert.position, _vert2.position, 0.5f);//取两点的中点坐标加入矩阵
-            Matrix4x4 _martrix = Matrix4x4.TRS(_vertPos * -1, Quaternion.identity, Vector3.one);
+            Matrix4x4 _matrix = Matrix4x4.TRS(_vertPos * -1, Quaternion.identity, Vector3.one);
 
             float _angle = Mathf.PI / 2 - _vertPos.x * spaceCoff / radius;    // 计算旋转的角度
             Vector3 _pos = new Vector3(Mathf.Cos(_angle), Mathf.Sin(_angle), 0) * radius;//根据公式：x=Mathf.Cos(_angle)*radius，y=Mathf.Sin(_angle)*radius计算所需x、y坐标
             Quaternion _quaternion = Quaternion.Euler(0, 0, _angle * 180 / Mathf.PI - 90);//根据公式：角度=弧度*180/PI求出需要旋转的角度再减去一个90度是使顶部与弦的切线方向平行
             Matrix4x4 _matrixQuaternion = Matrix4x4.TRS(Vector3.zero, _quaternion, Vector3.one);
-            Matrix4x4 _tmpMatrix = Matrix4x4.TRS(_pos, Quaternion.identity, Vector3.one) * _matrixQuaternion * _martrix;
+            Matrix4x4 _tmpMatrix = Matrix4x4.TRS(_pos, Quaternion.identity, Vector3.one) * _matrixQuaternion * _matrix;
 
             _vert.position = _tmpMatrix.MultiplyPoint(_vert.position);  //通过TRS合成坐标将四边形的四个顶点进行变换   
             _vert1.position = _tmpMatrix.MultiplyPoint(_vert1.position);

@@ -48,7 +48,7 @@ public class DialogBox : MonoBehaviour
         string str = DialoguekeyList[RandomNpcDialog].DialogueKey;
         this.NpcDialogBoxImage.GetComponentInChildren<Text>().text = this.NpcDialogBoxImage.GetComponentInChildren<LanguageUIText>().SetLanguageTextNameOfKey(str);
     }
-    public void TextShoenCe()
+    public void TextShowCe()
     {  
         RandomPlayer = Random.Range(0, PlayerDialoguelist.Count);
         string str = Dialoguekey_celist[Random.Range(0, Dialoguekey_celist.Count)].DialogueKey_ce;
@@ -76,7 +76,7 @@ public class DialogBox : MonoBehaviour
             PlayerDialogBoxImage= Instantiate(Resources.Load("Prefabs/DialogBox/DialogBox") as GameObject, this.transform) as GameObject;
             PlayerDialogBoxImage.transform.position = new Vector3(playerPos.x,playerPos.y+800);
             PlayerDialogBoxImage.transform.DOScale(new Vector3(1, 1, 1),1);
-            TextShoenCe();
+            TextShowCe();
             Invoke("BackZoomAnimation_ce",1.5f);
         }
     }

@@ -126,7 +126,7 @@ public class GameManager : MonoBehaviour
     public void GameToMain()
     {
         ObstacleManager.instance.RemoveAllObstacle();
-        MapManager.instance.InitFool();
+        MapManager.instance.InitFloor();
         CameraRotate.instance.StartRotate(false);
         PlayerManager.instance.InitPlayer();
         GamePanel.instance.OnExit();

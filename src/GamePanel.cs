@@ -84,7 +84,7 @@ public class GamePanel : BasePanel
 
     public override void OnExit()
     {
-        ZoomBlack();
+        ZoomBack();
     }
 
     #endregion
@@ -97,7 +97,7 @@ public class GamePanel : BasePanel
 
     }
 
-    public void ZoomBlack()
+    public void ZoomBack()
     {
         transform.DOLocalMove(new Vector3(-Screen.width * 2, 0, 0), 0.5f);
     }

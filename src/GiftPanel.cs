@@ -30,7 +30,7 @@ public class GiftPanel : BasePanel
         }
         transform.position = new Vector3(MainPanel.m_PhoneAddPos.x, GameManager.Height/2);
 
-        BackButton.onClick.AddListener(BlackClick);
+        BackButton.onClick.AddListener(BackClick);
         PlayButton.onClick.AddListener(AwardPhone);
     }
 
@@ -43,7 +43,7 @@ public class GiftPanel : BasePanel
     }
 
 
-    private void BlackClick()
+    private void BackClick()
     {
         UIManager.Instance.PopPanel();
     }
@@ -70,7 +70,7 @@ public class GiftPanel : BasePanel
 
     public override void OnExit()
     {
-        ZoomBlack();
+        ZoomBack();
     }
 
     #endregion
@@ -81,7 +81,7 @@ public class GiftPanel : BasePanel
         transform.DOScale(new Vector3(1, 1, 1), 0.5f);
     }
 
-    public void ZoomBlack()
+    public void ZoomBack()
     {
         transform.DOMove(new Vector3(MainPanel.m_PhoneAddPos.x, GameManager.Height / 2), 0.5f);
         transform.DOScale(new Vector3(0, 0, 0), 0.5f);

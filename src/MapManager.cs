@@ -6,7 +6,7 @@ using DG.Tweening;
 public class MapManager : MonoBehaviour
 {
     public static MapManager instance;
-    private GameObject foolMap;
+    private GameObject floorMap;
 
     void Awake()
     {
@@ -14,34 +14,34 @@ public class MapManager : MonoBehaviour
         {
             instance = this;
         }
-        foolMap = GameObject.FindGameObjectWithTag("Fool");
+        floorMap = GameObject.FindGameObjectWithTag("Fool");
     }
 
     //初始化地图
-    public void InitFool()
+    public void InitFloor()
     {
-        foolMap.transform.localRotation = Quaternion.Euler(0, 90, 0);
+        floorMap.transform.localRotation = Quaternion.Euler(0, 90, 0);
     }
 
     //开始旋转
     public void StartRotate()
     {
-        this.StartCoroutine("FoolRotate");
+        this.StartCoroutine("FloorRotate");
     }
 
     //结束旋转
     public void EndRotate()
     {
-        this.StopCoroutine("FoolRotate");
+        this.StopCoroutine("FloorRotate");
     }
 
     //旋转地图
-    public IEnumerator FoolRotate()
+    public IEnumerator FloorRotate()
     {
         while (!GameManager.gameover)
         {
             yield return new WaitForSeconds(0.005f);
-            foolMap.transform.Rotate(0, 0, GameManager.rotateNum);
+            floorMap.transform.Rotate(0, 0, GameManager.rotateNum);
             if (!GameData.m_firstOpen)
             {
                 PlayerManager.ju_ForwardDistance += GameManager.rotateNum;

@@ -13,7 +13,7 @@ public class Obstacle : MonoBehaviour
     [HideInInspector]
     public bool isMove = false;
 
-    private Coroutine changePostionCoroutine;
+    private Coroutine changePositionCoroutine;
 
     private void Start()
     {
@@ -22,7 +22,7 @@ public class Obstacle : MonoBehaviour
             isMove = true;
             m_Anim = GetComponent<Animation>();
             m_Anim.Play("move");
-            StartChangePostion();
+            StartChangePosition();
         }
     }
 
@@ -83,7 +83,7 @@ public class Obstacle : MonoBehaviour
                                 GameData.instance.UnlockAchievementPho(term.Key);
                             }
                         }
-                        UnlockAchievementManager.instance.TopToButtomAnimation();
+                        UnlockAchievementManager.instance.TopToBottomAnimation();
                         ObstacleManager.SideRole = this.gameObject;
                         GetComponentInChildren<Bubble>().BubbleHit();
                         DialogBox.instance.SideCollision();
@@ -98,7 +98,7 @@ public class Obstacle : MonoBehaviour
                         if (!GameManager.gameover)
                         {
                             m_Anim.Play("fall");
-                            StopChangePostion();
+                            StopChangePosition();
                             ObstacleManager.obsObj = this.gameObject;
                             DialogBox.instance.ZoomAnimation(Camera.main.WorldToScreenPoint(transform.position));
                             MusicManager.instance.OpenCollisionSound();
@@ -129,52 +129,52 @@ public class Obstacle : MonoBehaviour
                             GameData.instance.UnlockAchievementPho(term.Key);
                         }
                     }
-                    UnlockAchievementManager.instance.TopToButtomAnimation();
+                    UnlockAchievementManager.instance.TopToBottomAnimation();
                     ObstacleManager.SideRole = this.gameObject;
                     GetComponentInChildren<Bubble>().BubbleHit();
                     DialogBox.instance.SideCollision();
                     DialogBox.instance.PhoneNumAdd(Camera.main.WorldToScreenPoint(transform.position));
                     MusicManager.instance.OpenCollisionSound_ce();
                     m_Anim.Play("fall");
-                    StopChangePostion();
+                    StopChangePosition();
                 }
             }
         }
 
         if (other.gameObject.tag == "Block")
         {
-            this.ChangePostion();
+            this.ChangePosition();
         }
     }
     #endregion
 
     #region 随机变道
-    public void StartChangePostion()
+    public void StartChangePosition()
     {
-        changePostionCoroutine = this.StartCoroutine(Role_ChangePostion());
+        changePositionCoroutine = this.StartCoroutine(Role_ChangePosition());
     }
 
-    public void StopChangePostion()
+    public void StopChangePosition()
     {
-        if (changePostionCoroutine != null)
+        if (changePositionCoroutine != null)
         {
-            StopCoroutine(changePostionCoroutine);
+            StopCoroutine(changePositionCoroutine);
         }
     }
 
-    private IEnumerator Role_ChangePostion()
+    private IEnumerator Role_ChangePosition()
     {
         while (isMove)
         {
             int time = UnityEngine.Random.Range(3, 6);
             yield return new WaitForSeconds(time * 0.6f);
-            this.ChangePostion();
+            this.ChangePosition();
         }
     }
 
     //改变Role的x轴的值
     //0，0.8，-0.8
-    private void ChangePostion()
+    private void ChangePosition()
     {
         if (Mathf.Round(this.transform.position.x) == 0)
         {

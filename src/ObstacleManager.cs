@@ -57,7 +57,7 @@ public class ObstacleManager : MonoBehaviour
                 if (m_ObstacleArray[i].GetComponent<Obstacle>().type == ObstacleTpye.Role)
                 {
                     m_ObstacleArray[i].GetComponent<Obstacle>().isMove = true;
-                    m_ObstacleArray[i].GetComponent<Obstacle>().StartChangePostion();
+                    m_ObstacleArray[i].GetComponent<Obstacle>().StartChangePosition();
                 }
             }
         }
@@ -80,7 +80,7 @@ public class ObstacleManager : MonoBehaviour
             if (m_ObstacleArray[i].GetComponent<Obstacle>().type == ObstacleTpye.Role)
             {
                 m_ObstacleArray[i].GetComponent<Obstacle>().isMove = false;
-                m_ObstacleArray[i].GetComponent<Obstacle>().StopChangePostion();
+                m_ObstacleArray[i].GetComponent<Obstacle>().StopChangePosition();
             }
         }
     }

@@ -93,7 +93,7 @@ public class OverPanel : BasePanel
         }
 
         //动画
-        UnlockAchievementManager.instance.TopToButtomAnimation();
+        UnlockAchievementManager.instance.TopToBottomAnimation();
 
         m_ReviveBtton.gameObject.SetActive(GameManager.canRevive);
 
@@ -126,7 +126,7 @@ public class OverPanel : BasePanel
 
     }
 
-    public void ZoomBlack()
+    public void ZoomBack()
     {
 
         transform.DOScale(new Vector3(0, 0, 0), 0.5f);

@@ -18,7 +18,7 @@ public class SettingPanel : BasePanel
     
     void Awake()
     {
-      BlackBtn.onClick.AddListener(BlackOnClick);
+      BlackBtn.onClick.AddListener(BackOnClick);
       PrivacyPolicyButton.onClick.AddListener(PrivacyPolicyClick);
       LanguageENBtn.onClick.AddListener(SwitchENClick);
       LanguageCNBtn.onClick.AddListener(SwitchCNClick);
@@ -108,10 +108,10 @@ public class SettingPanel : BasePanel
    public override void OnExit()
    {
     Debug.Log("OnExit");
-    ZoomBlack();
+    ZoomBack();
    }
    //返回按钮点击事件
-   private void BlackOnClick()
+   private void BackOnClick()
     {     
         UIManager.Instance.PopPanel();
         MusicManager.instance.PlayButtonSound();
@@ -122,7 +122,7 @@ public class SettingPanel : BasePanel
     this.transform.DOLocalMove(new Vector3(0,0,0),.5f);
     this.transform.DOScale(new Vector3(1, 1, 1),.5f);
   }
-  public void ZoomBlack()
+  public void ZoomBack()
   {
     this.transform.DOLocalMove(new Vector3(MainPanel.m_SettingBttonPos.x, GameManager.Height/2f), .5f);
     this.transform.DOScale(new Vector3(0,0,0), .5f);

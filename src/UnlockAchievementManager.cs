@@ -1,7 +1,7 @@
 /*
  * Shows stacked achievement popups and holds the distance and call-count unlock thresholds read
  * from a bundled JSON text asset. Awake stores the first instance and fills the two static
- * dictionaries. Each UnlockAchievement call adds a popup to a pending list. TopToButtomAnimation
+ * dictionaries. Each UnlockAchievement call adds a popup to a pending list. TopToBottomAnimation
  * then slides and scales every pending popup into place and schedules BackToTop, which sends them
  * up, shrinks them and empties the list.
  */
@@ -47,7 +47,7 @@ public class UnlockAchievementManager : MonoBehaviour
     }
 
 
-    public void TopToButtomAnimation()
+    public void TopToBottomAnimation()
     {
         if (AchievementBox != null)
         {

@@ -20,7 +20,7 @@ namespace PELRINO
         /// This static initializer runs on the first use of Analytics, so the Java class and its
         /// getInstance method must be reachable at that moment.
         /// </summary>
-        private static AndroidJavaObject AnalyitcsInstance = new AndroidJavaClass("com.jf.ads.ADsManager").CallStatic<AndroidJavaObject>("getInstance");
+        private static AndroidJavaObject AnalyticsInstance = new AndroidJavaClass("com.jf.ads.ADsManager").CallStatic<AndroidJavaObject>("getInstance");
 
         /// <summary>
         /// 事件追踪接口
@@ -36,9 +36,9 @@ namespace PELRINO
                 return;
             }
 
-            if (AnalyitcsInstance != null)
+            if (AnalyticsInstance != null)
             {
-                AnalyitcsInstance.Call("TD_Event", eventName, JsonConvert.SerializeObject(dict));
+                AnalyticsInstance.Call("TD_Event", eventName, JsonConvert.SerializeObject(dict));
             }
         }
 
@@ -54,9 +54,9 @@ namespace PELRINO
                 return;
             }
 
-            if (AnalyitcsInstance != null)
+            if (AnalyticsInstance != null)
             {
-                AnalyitcsInstance.Call("setThinkingDataUserSuperProperty", JsonConvert.SerializeObject(dict));
+                AnalyticsInstance.Call("setThinkingDataUserSuperProperty", JsonConvert.SerializeObject(dict));
             }
         }
 
@@ -70,9 +70,9 @@ namespace PELRINO
                 return;
             }
 
-            if (AnalyitcsInstance != null)
+            if (AnalyticsInstance != null)
             {
-                AnalyitcsInstance.Call("setThinkingDataUserProperty", JsonConvert.SerializeObject(dict));
+                AnalyticsInstance.Call("setThinkingDataUserProperty", JsonConvert.SerializeObject(dict));
             }
         }
 
@@ -88,9 +88,9 @@ namespace PELRINO
             {
                 return;
             }
-            if (AnalyitcsInstance != null)
+            if (AnalyticsInstance != null)
             {
-                AnalyitcsInstance.Call("setThinkingDataUserOnce", JsonConvert.SerializeObject(dict));
+                AnalyticsInstance.Call("setThinkingDataUserOnce", JsonConvert.SerializeObject(dict));
             }
         }
 
@@ -105,9 +105,9 @@ namespace PELRINO
             {
                 return;
             }
-            if (AnalyitcsInstance != null)
+            if (AnalyticsInstance != null)
             {
-                AnalyitcsInstance.Call("setThinkingDataUserAdd", JsonConvert.SerializeObject(dict));
+                AnalyticsInstance.Call("setThinkingDataUserAdd", JsonConvert.SerializeObject(dict));
             }
         }
     }
