@@ -93,13 +93,13 @@ public class AchievementPanel : BasePanel
                         if (kvp.Value)
                         {
                             prefabButton.transform.GetChild(0).GetChild(1).gameObject.SetActive(true);
-                            prefabButton.transform.GetChild(0).GetComponent<Image>().color = UnityEngine.Color.grey;
+                            prefabButton.transform.GetChild(0).GetComponent<Image>().color = Color.grey;
                             prefabButton.transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
                         }
                         else
                         {
                             prefabButton.transform.GetChild(0).GetComponent<Button>().interactable = true;
-                            prefabButton.transform.GetChild(0).GetComponent<Image>().color = UnityEngine.Color.white;
+                            prefabButton.transform.GetChild(0).GetComponent<Image>().color = Color.white;
                             prefabButton.transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
                         }
                     }
@@ -127,13 +127,13 @@ public class AchievementPanel : BasePanel
                         if (kvp.Value)
                         {
                             prefabButton.transform.GetChild(0).GetChild(1).gameObject.SetActive(true);
-                            prefabButton.transform.GetChild(0).GetComponent<Image>().color = UnityEngine.Color.grey;
+                            prefabButton.transform.GetChild(0).GetComponent<Image>().color = Color.grey;
                             prefabButton.transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
                         }
                         else
                         {
                             prefabButton.transform.GetChild(0).GetComponent<Button>().interactable = true;
-                            prefabButton.transform.GetChild(0).GetComponent<Image>().color = UnityEngine.Color.white;
+                            prefabButton.transform.GetChild(0).GetComponent<Image>().color = Color.white;
                             prefabButton.transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
                         }
                     }

@@ -59,7 +59,7 @@ public class DialogBox : MonoBehaviour
     }
     public void ZoomAnimation(Vector3 vec)
     {
-        NpcDialogBoxImage= Instantiate(Resources.Load("Prefabs/DialogBox/DialogBox") as GameObject, this.transform) as GameObject;
+        NpcDialogBoxImage= Instantiate(Resources.Load("Prefabs/DialogBox/DialogBox") as GameObject, this.transform);
         NpcDialogBoxImage.transform.position = new Vector3(vec.x,vec.y+450);
         NpcDialogBoxImage.transform.DOScale(new Vector3(1, 1, 1),1);
         TextShow();
@@ -69,11 +69,11 @@ public class DialogBox : MonoBehaviour
     {
         if(NpcDialogBoxImage_ce == null)
         {   isCeMian = true;
-            NpcDialogBoxImage_ce= Instantiate(Resources.Load("Prefabs/DialogBox/DialogBox") as GameObject, this.transform) as GameObject;
+            NpcDialogBoxImage_ce= Instantiate(Resources.Load("Prefabs/DialogBox/DialogBox") as GameObject, this.transform);
             NpcDialogBoxImage_ce.transform.position = new Vector3(roleNpcPos.x,roleNpcPos.y+800);
             NpcDialogBoxImage_ce.transform.DOScale(new Vector3(1, 1, 1),1);
             //  PlayerDialogBoxImage
-            PlayerDialogBoxImage= Instantiate(Resources.Load("Prefabs/DialogBox/DialogBox") as GameObject, this.transform) as GameObject;
+            PlayerDialogBoxImage= Instantiate(Resources.Load("Prefabs/DialogBox/DialogBox") as GameObject, this.transform);
             PlayerDialogBoxImage.transform.position = new Vector3(playerPos.x,playerPos.y+800);
             PlayerDialogBoxImage.transform.DOScale(new Vector3(1, 1, 1),1);
             TextShowCe();
@@ -85,7 +85,7 @@ public class DialogBox : MonoBehaviour
     if(PhoneAddImage == null)
         {   
             Phone = true;
-            PhoneAddImage = Instantiate(Resources.Load("Prefabs/DialogBox/PhoneImage") as GameObject, this.transform) as GameObject;
+            PhoneAddImage = Instantiate(Resources.Load("Prefabs/DialogBox/PhoneImage") as GameObject, this.transform);
             PhoneAddImage.transform.position = new Vector3(vec.x,vec.y+600);
             PhoneAddImage.transform.DOMove(new Vector3(PhoneAddImage.transform.position.x,PhoneAddImage.transform.position.y+150),1);
             PhoneAddImage.GetComponent<Image>().DOColor(new Color(255,255,255,1),1);

@@ -122,7 +122,6 @@ public class GiftPanel : BasePanel
         WebRequest wrt = null;
         WebResponse wrp = null;
         WebHeaderCollection WHC = null;
-        string datetime = string.Empty;
         DateTime dt = DateTime.MinValue;
         try
         {

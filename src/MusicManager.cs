@@ -16,10 +16,10 @@ public class MusicManager : MonoBehaviour
         {
             instance = this;
         }
-     ButtonMusic = Instantiate(Resources.Load("Prefabs/Music/ButtonMusic") as GameObject, this.transform) as GameObject;
-     BackGoundSound = Instantiate(Resources.Load("Prefabs/Music/BackGoundSound") as GameObject, this.transform) as GameObject;
-     CollisionSound = Instantiate(Resources.Load("Prefabs/Music/CollisionSound") as GameObject, this.transform) as GameObject;
-     CollisionSound_ce= Instantiate(Resources.Load("Prefabs/Music/CollisionSound_ce") as GameObject, this.transform) as GameObject;
+     ButtonMusic = Instantiate(Resources.Load("Prefabs/Music/ButtonMusic") as GameObject, this.transform);
+     BackGoundSound = Instantiate(Resources.Load("Prefabs/Music/BackGoundSound") as GameObject, this.transform);
+     CollisionSound = Instantiate(Resources.Load("Prefabs/Music/CollisionSound") as GameObject, this.transform);
+     CollisionSound_ce= Instantiate(Resources.Load("Prefabs/Music/CollisionSound_ce") as GameObject, this.transform);
    }
    
    public void PlayButtonSound()

@@ -166,7 +166,7 @@ public class Obstacle : MonoBehaviour
     {
         while (isMove)
         {
-            int time = UnityEngine.Random.Range(3, 6);
+            int time = Random.Range(3, 6);
             yield return new WaitForSeconds(time * 0.6f);
             this.ChangePosition();
         }
@@ -178,7 +178,7 @@ public class Obstacle : MonoBehaviour
     {
         if (Mathf.Round(this.transform.position.x) == 0)
         {
-            int num = UnityEngine.Random.Range(1, 3);
+            int num = Random.Range(1, 3);
             if (num == 1)
             {
                 this.transform.DOMoveX(-0.8f, 1f);

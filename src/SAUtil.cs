@@ -21,8 +21,7 @@ public class SAUtil
 {
     public static bool IsIphoneXAbove()
     {
-        bool is_xAbove = true;
-        return is_xAbove;
+        return true;
     }
     #region 移动Y
     /// <summary>
@@ -95,7 +94,7 @@ public class SAUtil
         moveAbleDialogue.DOKill();
         // Forcing the scale to zero makes the window always grow from nothing, even if an earlier
         // hide was cut off halfway.
-        moveAbleDialogue.transform.localScale = Vector3.zero;
+        moveAbleDialogue.localScale = Vector3.zero;
         moveAbleDialogue.DOScale(Vector3.one, scaleTimer).SetEase(Ease.OutQuart).onComplete = delegate
         {
             if (complete != null)
@@ -364,8 +363,7 @@ public class SerializationData : MonoBehaviour
             achievementListDic = new Dictionary<string, bool>();
             achievementListPho = new Dictionary<string, bool>();
 
-            List<string> characterList_ = new List<string> { "MuscleMan" };
-            characterList = characterList_;
+            characterList = new List<string> { "MuscleMan" };
             characterName = "MuscleMan";
 
             firstOpen = true;

@@ -66,9 +66,7 @@ public class UIPanelInfo : ISerializationCallbackReceiver
     {
         // Enum.Parse is case-sensitive here and throws if the text names no UIPanelType member,
         // for example "main" instead of "Main".
-        UIPanelType type = (UIPanelType)Enum.Parse(typeof(UIPanelType), panelTypeString);
-
-        panelType = type;
+        panelType = (UIPanelType)Enum.Parse(typeof(UIPanelType), panelTypeString);
     }
 
     /// <summary>

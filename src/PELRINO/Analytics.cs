@@ -4,7 +4,6 @@
  * event name for event tracking. The Java object is fetched once, when the class is first used,
  * and every call is skipped while it is null.
  */
-using PELRINO;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,7 +26,7 @@ namespace PELRINO
         /// </summary>
         /// <param name="eventName"> 事件名称</param>
         /// <param name="dict">附带的参数</param>
-        public static void SetThinkTrackEvent(string eventName, System.Collections.Generic.Dictionary<string, object> dict = null)
+        public static void SetThinkTrackEvent(string eventName, Dictionary<string, object> dict = null)
         {
             // Null or empty names are dropped, but a null dict is still sent, because JsonConvert
             // serializes it as the text null.
@@ -46,7 +45,7 @@ namespace PELRINO
         /// 设置事件属性
         /// </summary>
         /// <param name="dict"></param>
-        public static void SetThinkSuperProperties(System.Collections.Generic.Dictionary<string, object> dict)
+        public static void SetThinkSuperProperties(Dictionary<string, object> dict)
         {
             // Unlike event tracking, a null dictionary here sends nothing.
             if (dict == null)
@@ -63,7 +62,7 @@ namespace PELRINO
         /// <summary>
         /// 设置账户属性
         /// </summary>
-        public static void SetThinkUser(System.Collections.Generic.Dictionary<string, object> dict)
+        public static void SetThinkUser(Dictionary<string, object> dict)
         {
             if (dict == null)
             {
@@ -80,7 +79,7 @@ namespace PELRINO
         /// 设置只添加一次的账户属性
         /// </summary>
         /// <param name="dict"></param>
-        public static void SetThinkUserOnce(System.Collections.Generic.Dictionary<string, object> dict)
+        public static void SetThinkUserOnce(Dictionary<string, object> dict)
         {
             // Same null guard and serialization as SetThinkUser; only the Java method name
             // differs.
@@ -99,7 +98,7 @@ namespace PELRINO
         /// 设置累加账户属性
         /// </summary>
         /// <param name="dict"></param>
-        public static void SetThinkUserAdd(System.Collections.Generic.Dictionary<string, object> dict)
+        public static void SetThinkUserAdd(Dictionary<string, object> dict)
         {
             if (dict == null)
             {
