@@ -76,7 +76,7 @@ public class AchievementPanel : BasePanel
             // The key is stored on LanguageUIText as well as used for the label. AchievementReward
             // later reads languageTextName to know which saved entry to mark as claimed.
             prefabButton.transform.GetChild(1).GetComponent<LanguageUIText>().languageTextName = achievementDic[i].Achievement_Key;
-            prefabButton.transform.GetChild(1).GetComponent<Text>().text = prefabButton.transform.GetChild(1).GetComponent<LanguageUIText>().SetLanguageTextNameOfKey(achievementDic[i].Achievement_Key);
+            prefabButton.transform.GetChild(1).GetComponent<Text>().text = prefabButton.transform.GetChild(1).GetComponent<LanguageUIText>().GetLanguageTextOfKey(achievementDic[i].Achievement_Key);
 
             // A key saved as true means the reward was claimed, so the button is greyed and its
             // child 1 shown. A key saved as false means it is earned but unclaimed, so the button
@@ -116,7 +116,7 @@ public class AchievementPanel : BasePanel
 
             prefabButton.transform.GetChild(0).GetComponentInChildren<Text>().text = achievementPho[i].PhoneNumber.ToString();
             prefabButton.transform.GetChild(1).GetComponent<LanguageUIText>().languageTextName = achievementPho[i].Achievement_Key;
-            prefabButton.transform.GetChild(1).GetComponent<Text>().text = prefabButton.transform.GetChild(1).GetComponent<LanguageUIText>().SetLanguageTextNameOfKey(achievementPho[i].Achievement_Key);
+            prefabButton.transform.GetChild(1).GetComponent<Text>().text = prefabButton.transform.GetChild(1).GetComponent<LanguageUIText>().GetLanguageTextOfKey(achievementPho[i].Achievement_Key);
 
             if (GameData.m_achievementPho != null)
             {

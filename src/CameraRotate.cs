@@ -27,9 +27,9 @@ public class CameraRotate : MonoBehaviour
     }
 
     //旋转镜头
-    public void StartRotate(bool m)
+    public void StartRotate(bool forward)
     {
-        if (m)
+        if (forward)
         {
             forwardRotate = true;
             this.StartCoroutine("CameraForwardRotate");

@@ -37,7 +37,7 @@ public class CharacterPanel : BasePanel
     {
         Debug.Log(obj.GetComponentInChildren<Text>().text);
 
-        if (obj.GetComponentInChildren<Text>().text == obj.GetComponentInChildren<LanguageUIText>().SetLanguageTextNameOfKey("Use"))
+        if (obj.GetComponentInChildren<Text>().text == obj.GetComponentInChildren<LanguageUIText>().GetLanguageTextOfKey("Use"))
         {
             Debug.Log("use--" + obj.transform.parent.name);
             TGAEvent.TrackEvent("UsePeople--" + obj.transform.parent.name, null);
@@ -74,7 +74,7 @@ public class CharacterPanel : BasePanel
             {
                 RoleImage[i].transform.GetChild(1).gameObject.SetActive(false);
                 RoleImage[i].transform.GetChild(0).GetComponent<Image>().color = Color.white;
-                RoleImage[i].transform.GetChild(2).GetChild(0).GetComponent<Text>().text = RoleImage[i].transform.GetChild(2).GetChild(0).GetComponent<LanguageUIText>().SetLanguageTextNameOfKey("Use");
+                RoleImage[i].transform.GetChild(2).GetChild(0).GetComponent<Text>().text = RoleImage[i].transform.GetChild(2).GetChild(0).GetComponent<LanguageUIText>().GetLanguageTextOfKey("Use");
                 RoleImage[i].transform.GetChild(3).gameObject.SetActive(false);
             }
             else
@@ -85,7 +85,7 @@ public class CharacterPanel : BasePanel
             }
             if (GameData.m_characterName == RoleImage[i].name)
             {
-                RoleImage[i].transform.GetChild(2).GetChild(0).GetComponent<Text>().text = RoleImage[i].transform.GetChild(2).GetChild(0).GetComponent<LanguageUIText>().SetLanguageTextNameOfKey("InUse");
+                RoleImage[i].transform.GetChild(2).GetChild(0).GetComponent<Text>().text = RoleImage[i].transform.GetChild(2).GetChild(0).GetComponent<LanguageUIText>().GetLanguageTextOfKey("InUse");
                 RoleImage[i].transform.GetChild(3).gameObject.SetActive(true);
             }
 

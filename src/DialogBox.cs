@@ -46,15 +46,15 @@ public class DialogBox : MonoBehaviour
     {   
         RandomNpcDialog = Random.Range(0, DialoguekeyList.Count);
         string str = DialoguekeyList[RandomNpcDialog].DialogueKey;
-        this.NpcDialogBoxImage.GetComponentInChildren<Text>().text = this.NpcDialogBoxImage.GetComponentInChildren<LanguageUIText>().SetLanguageTextNameOfKey(str);
+        this.NpcDialogBoxImage.GetComponentInChildren<Text>().text = this.NpcDialogBoxImage.GetComponentInChildren<LanguageUIText>().GetLanguageTextOfKey(str);
     }
     public void TextShowCe()
     {  
         RandomPlayer = Random.Range(0, PlayerDialoguelist.Count);
         string str = Dialoguekey_celist[Random.Range(0, Dialoguekey_celist.Count)].DialogueKey_ce;
-        this.NpcDialogBoxImage_ce.GetComponentInChildren<Text>().text = this.NpcDialogBoxImage_ce.GetComponentInChildren<LanguageUIText>().SetLanguageTextNameOfKey(str);
+        this.NpcDialogBoxImage_ce.GetComponentInChildren<Text>().text = this.NpcDialogBoxImage_ce.GetComponentInChildren<LanguageUIText>().GetLanguageTextOfKey(str);
         string str2 = PlayerDialoguelist[RandomPlayer].PlayerDialogueKey;
-        this.PlayerDialogBoxImage.GetComponentInChildren<Text>().text = this.PlayerDialogBoxImage.GetComponentInChildren<LanguageUIText>().SetLanguageTextNameOfKey(str2);
+        this.PlayerDialogBoxImage.GetComponentInChildren<Text>().text = this.PlayerDialogBoxImage.GetComponentInChildren<LanguageUIText>().GetLanguageTextOfKey(str2);
         
     }
     public void ZoomAnimation(Vector3 vec)

@@ -17,7 +17,7 @@ public abstract class DebugInfoDisplay : MonoBehaviour
 
     private Rect _startRect = new Rect(10, Screen.height - 150, 300, 120);
 	[SerializeField]
-	private bool _updateColor = true; // Uodate the gui color besed on fps
+	private bool _updateColor = true; // Update the gui color based on fps
 
 	[SerializeField]
 	private bool _allowDrag = true; // Allow window drag

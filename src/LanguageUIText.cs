@@ -18,7 +18,7 @@ public class LanguageUIText : MonoBehaviour
        this.GetComponent<Text>().text=LanguageManager.LanguageDictionary[languageTextName];
       }
    }
-    public string SetLanguageTextNameOfKey(string str)
+    public string GetLanguageTextOfKey(string str)
    {
      
     if(LanguageManager.LanguageDictionary.ContainsKey(str))

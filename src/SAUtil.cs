@@ -40,13 +40,13 @@ public class SAUtil
     }
     
     /// <summary>
-    /// Despite its name, startYOffset is the end position. The window eases from wherever it is now
-    /// to that Y with InBack, pulling back a little before it leaves.
+    /// The window eases from wherever it is now to endPosY with InBack, pulling back a little before
+    /// it leaves.
     /// </summary>
-    public static void HideWindowMoveY(RectTransform moveAbleDialogue, float startYOffset, float moveTime, UnityAction moveComplete = null)
+    public static void HideWindowMoveY(RectTransform moveAbleDialogue, float endPosY, float moveTime, UnityAction moveComplete = null)
     {
         moveAbleDialogue.DOKill();
-        moveAbleDialogue.DOAnchorPosY(startYOffset, moveTime).SetEase(Ease.InBack).onComplete = delegate ()
+        moveAbleDialogue.DOAnchorPosY(endPosY, moveTime).SetEase(Ease.InBack).onComplete = delegate ()
         {
             if (moveComplete != null)
                 moveComplete();

@@ -42,7 +42,7 @@ public class UnlockAchievementManager : MonoBehaviour
     {
         Debug.Log(str);
         GameObject AchievementBoxIns = Instantiate(Resources.Load("Prefabs/AchievementUI/AchievementBox") as GameObject, this.transform);
-        AchievementBoxIns.GetComponentInChildren<Text>().text = AchievementBoxIns.GetComponentInChildren<LanguageUIText>().SetLanguageTextNameOfKey(str);
+        AchievementBoxIns.GetComponentInChildren<Text>().text = AchievementBoxIns.GetComponentInChildren<LanguageUIText>().GetLanguageTextOfKey(str);
         AchievementBox.Add(AchievementBoxIns);
     }
 
